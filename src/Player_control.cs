@@ -62,16 +62,6 @@ public class player_control : MonoBehaviour {
             animation.Play("Armature|wolk");
 		}
 
-		if (Input.GetKeyDown ("space")) 
-		{
-			// reloadLaser is shared with attack(), so key and button together still fire at most
-			// once per 0.5 s.
-			if (reloadLaser == false) {
-				reloadLaser = true;
-				animation.Play("Armature|fire");
-				StartCoroutine (Fire ());
-			}
-        }
         // gameOver makes Complete run once; deactivating the object also stops FixedUpdate.
         if (robotHP<=0 && !gameOver)
 		{
@@ -101,6 +91,19 @@ public class player_control : MonoBehaviour {
             robotHP = 99999;
 		}
 		
+	}
+	void Update ()
+	{
+		if (Input.GetKeyDown ("space")) 
+		{
+			// reloadLaser is shared with attack(), so key and button together still fire at most
+			// once per 0.5 s.
+			if (reloadLaser == false) {
+				reloadLaser = true;
+				animation.Play("Armature|fire");
+				StartCoroutine (Fire ());
+			}
+        }
 	}
     void attack()
     {

@@ -82,7 +82,7 @@ public class LevelTests {
 		var spiders = Level.Spiders();
 		Assert.Equal(3, spiders.Count);
 		Assert.All(spiders, s => Assert.Equal(1, s.GetComponent<enemy_script>().spiderHP));
-		Run("wait 25", "space");
+		Run("wait 25", "tap");
 		Assert.Equal(0, Lasers);
 		Assert.All(spiders, s => Assert.Equal("death1", s.GetComponent<Animation>().clip));
 		Assert.Equal("Score:3/6", Robot.score.text);
