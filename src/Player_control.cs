@@ -145,8 +145,8 @@ public class player_control : MonoBehaviour {
     IEnumerator Fire()
     {
         laser.transform.rotation = transform.rotation;
-        laser.transform.eulerAngles = new Vector3(90f, transform.rotation.y, transform.rotation.z);
-        Instantiate(laser, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
+        laser.transform.eulerAngles = new Vector3(90f, transform.eulerAngles.y, transform.eulerAngles.z);
+        Instantiate(laser, new Vector3(transform.position.x, transform.position.y, transform.position.z), laser.transform.rotation);
         yield return new WaitForSeconds(0.5f);
         // Clearing the flag after the wait is what ends the reload.
         reloadLaser = false;

@@ -23,14 +23,12 @@ namespace UnityEngine {
 	// A turn of angle degrees about the up axis, all the scripts need.
 	public struct Quaternion {
 		internal float angle;
-		public float y => (float)Math.Sin(angle * Math.PI / 360);
-		public float z => 0;
 	}
 
 	public class Transform {
 		public Vector3 position;
 		public Quaternion rotation;
-		public Vector3 eulerAngles { set { rotation.angle = value.y; } }
+		public Vector3 eulerAngles { get => new(0, rotation.angle, 0); set { rotation.angle = value.y; } }
 		public Vector3 forward => new((float)Math.Sin(rotation.angle * Math.PI / 180), 0, (float)Math.Cos(rotation.angle * Math.PI / 180));
 		// The scripts turn about their own position and the up axis only.
 		public void RotateAround(Vector3 point, Vector3 axis, float angle) { rotation.angle += angle; }
