@@ -57,6 +57,7 @@ public class enemy_script : MonoBehaviour {
 	}
 	
 	void Attack(){
+		if(spiderHP > 0 && Vector3.Distance(transform.position, player.transform.position) < 2)
 		player.GetComponent<player_control>().TakeDamage();
 		attack = false;
 	}
