@@ -41,11 +41,10 @@ public class player_control : MonoBehaviour {
 	{		
 		if (Input.GetAxisRaw ("Horizontal") !=0) 
 		{
-			float q = Input.GetAxisRaw ("Horizontal");
 			animation.Play ("Armature|wolk");
-			// Turns q degrees per physics step, not scaled by time, so the turn rate follows the
-			// fixed step rate.
-			transform.RotateAround (transform.position, Vector3.up, q * 1f);
+			// Turns the axis value in degrees per physics step, not scaled by time, so the turn rate
+			// follows the fixed step rate.
+			transform.RotateAround (transform.position, Vector3.up, Input.GetAxisRaw ("Horizontal"));
 		}	
 
 		if (Input.GetAxisRaw ("Vertical") > 0)
@@ -119,13 +118,11 @@ public class player_control : MonoBehaviour {
 		// Only stick deflection past 0.5 counts; turning runs at 60 degrees per second.
 		if (dir.x >0.5f)
 		{
-			float yRotate = 0.5f * Time.deltaTime;
 			animation.Play ("Armature|wolk");
 			transform.RotateAround (transform.position, Vector3.up, 60 * Time.deltaTime);
 		}	
 		if (dir.x <-0.5f)
 		{
-			float yRotate = -0.5f * Time.deltaTime;
 			animation.Play ("Armature|wolk");
 			transform.RotateAround (transform.position, Vector3.up, -60 * Time.deltaTime);
 		}
@@ -146,7 +143,7 @@ public class player_control : MonoBehaviour {
     {
         laser.transform.rotation = transform.rotation;
         laser.transform.eulerAngles = new Vector3(90f, transform.eulerAngles.y, transform.eulerAngles.z);
-        Instantiate(laser, new Vector3(transform.position.x, transform.position.y, transform.position.z), laser.transform.rotation);
+        Instantiate(laser, transform.position, laser.transform.rotation);
         yield return new WaitForSeconds(0.5f);
         // Clearing the flag after the wait is what ends the reload.
         reloadLaser = false;
