@@ -18,8 +18,8 @@ public class ufo_script : MonoBehaviour {
 		minSpeed = speed / 2.0f;
 		StartCoroutine (Fire ());
 		
-		 zDirectionRandom = Random.Range((-1.0f)*speed, speed);
-		 xDirectionRandom = Random.Range((-1.0f)*speed, speed);
+		 zDirectionRandom = Random.Range(-speed, speed);
+		 xDirectionRandom = Random.Range(-speed, speed);
 		numberOfSpiders = 0;
 	}
 
@@ -30,13 +30,13 @@ public class ufo_script : MonoBehaviour {
 		
 		// Bounds are checked after moving, so the craft can pass a limit by one frame's step.
 		if (transform.position.x > xMax)
-			xDirectionRandom = Random.Range((-1.0f)*speed, (-1.0f)*minSpeed);
+			xDirectionRandom = Random.Range(-speed, -minSpeed);
 		
 		if (transform.position.x < xMin)
 			xDirectionRandom = Random.Range(minSpeed, speed);
 		
 		if (transform.position.z > zMax)
-			zDirectionRandom = Random.Range((-1.0f)*speed, (-1.0f)*minSpeed);
+			zDirectionRandom = Random.Range(-speed, -minSpeed);
 		
 		if (transform.position.z < zMin)
 			zDirectionRandom = Random.Range(minSpeed, speed);
