@@ -12,7 +12,7 @@ public class player_control : MonoBehaviour {
 	private CNJoystick joystick; 
 	public int robotHP=10;
 	public tk2dTextMesh score;
-	private int scroeInt = 0;
+	private int scoreInt = 0;
 	private int porog;
 	bool gameOver;
 
@@ -23,7 +23,7 @@ public class player_control : MonoBehaviour {
         // Kills needed to win grow with the level, e.g. level 2 gives 2*3+3 = 9.
         porog = MApplication.instance.currentLevel * 3 + 3;
 
-        score.text = "Score:" + scroeInt + "/" + porog;
+        score.text = "Score:" + scoreInt + "/" + porog;
         joystick = GameObject.Find("Joystick2").GetComponent<CNJoystick>();
         if (joystick != null)
         {
@@ -82,7 +82,7 @@ public class player_control : MonoBehaviour {
 			smoke2On = true;
 		}
 
-		if (scroeInt >= porog && !gameOver) 
+		if (scoreInt >= porog && !gameOver) 
 		{
             gameOver = true;
             GameObject.Find("UICamera").GetComponent<Game>().Complete(true, 3);
@@ -156,7 +156,7 @@ public class player_control : MonoBehaviour {
 	
 	public void UpdateScore()
 	{
-		scroeInt += 1;
-		score.text = "Score:" + scroeInt + "/" + porog;
+		scoreInt += 1;
+		score.text = "Score:" + scoreInt + "/" + porog;
 	}
 }

@@ -8,7 +8,7 @@ public class ufo_script : MonoBehaviour {
 	int ufoHP=1;
 	public GameObject bulletBall;
 	int score;
-	int scoreThreushold;
+	int scoreThreshold;
 	int numberOfSpiders = 0;
 	
 	void Start ()
