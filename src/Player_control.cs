@@ -13,7 +13,7 @@ public class player_control : MonoBehaviour {
 	public int robotHP=10;
 	public tk2dTextMesh score;
 	private int scoreInt = 0;
-	private int porog;
+	private int scoreThreshold;
 	bool gameOver;
 
 	public MButton attack_button;
@@ -21,9 +21,9 @@ public class player_control : MonoBehaviour {
     void Start()
     {
         // Kills needed to win grow with the level, e.g. level 2 gives 2*3+3 = 9.
-        porog = MApplication.instance.currentLevel * 3 + 3;
+        scoreThreshold = MApplication.instance.currentLevel * 3 + 3;
 
-        score.text = "Score:" + scoreInt + "/" + porog;
+        score.text = "Score:" + scoreInt + "/" + scoreThreshold;
         joystick = GameObject.Find("Joystick2").GetComponent<CNJoystick>();
         if (joystick != null)
         {
@@ -82,7 +82,7 @@ public class player_control : MonoBehaviour {
 			smoke2On = true;
 		}
 
-		if (scoreInt >= porog && !gameOver) 
+		if (scoreInt >= scoreThreshold && !gameOver) 
 		{
             gameOver = true;
             GameObject.Find("UICamera").GetComponent<Game>().Complete(true, 3);
@@ -157,6 +157,6 @@ public class player_control : MonoBehaviour {
 	public void UpdateScore()
 	{
 		scoreInt += 1;
-		score.text = "Score:" + scoreInt + "/" + porog;
+		score.text = "Score:" + scoreInt + "/" + scoreThreshold;
 	}
 }
